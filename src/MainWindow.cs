@@ -2,12 +2,56 @@ using System;
 using System.IO.Ports;
 using System.Drawing;
 using System.Windows.Forms;
+using BeltaTix.GUI;
+using BeltaTix.Logic;
 
 
 namespace BeltaTix
 {
 	public partial class MainWindow : Form
 	{
+		private CookeILens cookeLens;
+		private LensData lensDataSet;
+		private Metadata? metadata;
+		private ShadingWindow shadingWindow;
+		private DistortionWindow distortionWindow;
+		private string gsDataGridViewIsSetUp = "";
+		private string gsDataGridViewExtendedIsSetUp = "";
+		private DateTime dateOfLastWindowMove;
+
+		/// <summary>
+		/// Takes over the connected lens and the N record that the connect window read, and shows
+		/// the owner data and the start-up unit of that record.
+		/// </summary>
+		public MainWindow(CookeILens cookeLens, LensData lensDataSet)
+		{
+			InitializeComponent();
+
+			this.cookeLens = cookeLens;
+			this.lensDataSet = lensDataSet;
+			this.shadingWindow = new ShadingWindow();
+			this.distortionWindow = new DistortionWindow();
+
+			labelLensOD.Text = lensDataSet.NDataset.OwnerData;
+			textBoxCurrentOwner.Text = lensDataSet.NDataset.OwnerData;
+
+			switch (lensDataSet.NDataset.StartUpUnits)
+			{
+				case "I":
+				case "B":
+					textBoxCurrentStartupUnit.Text = "Imperial";
+					labelLensCal.Text = "Feet";
+					radioButtonImperial.Checked = true;
+					break;
+				case "M":
+				case "b":
+					textBoxCurrentStartupUnit.Text = "Metric";
+					labelLensCal.Text = "Meter";
+					radioButtonMetric.Checked = true;
+					break;
+			}
+		}
+
 		/// <summary>
 		/// Runs the command whose key is in gsDataGridViewIsSetUp and writes the reply into
 		/// LensDataGridView. The grid must already hold enough rows for the chosen layout: the
