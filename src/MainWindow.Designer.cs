@@ -125,7 +125,7 @@ namespace BeltaTix
             this.LensDataGridView.Location = new System.Drawing.Point(12, 40);
             this.LensDataGridView.Name = "LensDataGridView";
             this.LensDataGridView.RowHeadersVisible = false;
-            this.LensDataGridView.Size = new System.Drawing.Size(560, 520);
+            this.LensDataGridView.Size = new System.Drawing.Size(440, 480);
             this.LensDataGridView.TabIndex = 2;
             // 
             // ColumnKey
@@ -138,7 +138,7 @@ namespace BeltaTix
             // 
             this.ColumnValue.HeaderText = "Value";
             this.ColumnValue.Name = "ColumnValue";
-            this.ColumnValue.Width = 110;
+            this.ColumnValue.Width = 100;
             // 
             // ColumnBits
             // 
@@ -150,7 +150,7 @@ namespace BeltaTix
             // 
             this.ColumnDescription.HeaderText = "Description";
             this.ColumnDescription.Name = "ColumnDescription";
-            this.ColumnDescription.Width = 300;
+            this.ColumnDescription.Width = 400;
             // 
             // CommandSelectExtended
             // 
@@ -160,7 +160,7 @@ namespace BeltaTix
             "Zc",
             "Zd1",
             "Zc1"});
-            this.CommandSelectExtended.Location = new System.Drawing.Point(584, 12);
+            this.CommandSelectExtended.Location = new System.Drawing.Point(464, 12);
             this.CommandSelectExtended.Name = "CommandSelectExtended";
             this.CommandSelectExtended.Size = new System.Drawing.Size(120, 21);
             this.CommandSelectExtended.TabIndex = 3;
@@ -169,7 +169,7 @@ namespace BeltaTix
             // checkBoxContinuousExtended
             // 
             this.checkBoxContinuousExtended.AutoSize = true;
-            this.checkBoxContinuousExtended.Location = new System.Drawing.Point(716, 14);
+            this.checkBoxContinuousExtended.Location = new System.Drawing.Point(596, 14);
             this.checkBoxContinuousExtended.Name = "checkBoxContinuousExtended";
             this.checkBoxContinuousExtended.Size = new System.Drawing.Size(79, 17);
             this.checkBoxContinuousExtended.TabIndex = 4;
@@ -177,7 +177,7 @@ namespace BeltaTix
             // 
             // buttonVisualize
             // 
-            this.buttonVisualize.Location = new System.Drawing.Point(820, 10);
+            this.buttonVisualize.Location = new System.Drawing.Point(700, 10);
             this.buttonVisualize.Name = "buttonVisualize";
             this.buttonVisualize.Size = new System.Drawing.Size(100, 23);
             this.buttonVisualize.TabIndex = 5;
@@ -193,10 +193,10 @@ namespace BeltaTix
             this.ColumnValueExtended,
             this.ColumnBitsExtended,
             this.ColumnDescriptionExtended});
-            this.LensDataGridViewExtended.Location = new System.Drawing.Point(584, 40);
+            this.LensDataGridViewExtended.Location = new System.Drawing.Point(464, 40);
             this.LensDataGridViewExtended.Name = "LensDataGridViewExtended";
             this.LensDataGridViewExtended.RowHeadersVisible = false;
-            this.LensDataGridViewExtended.Size = new System.Drawing.Size(560, 520);
+            this.LensDataGridViewExtended.Size = new System.Drawing.Size(440, 480);
             this.LensDataGridViewExtended.TabIndex = 6;
             // 
             // ColumnKeyExtended
@@ -221,18 +221,18 @@ namespace BeltaTix
             // 
             this.ColumnDescriptionExtended.HeaderText = "Description";
             this.ColumnDescriptionExtended.Name = "ColumnDescriptionExtended";
-            this.ColumnDescriptionExtended.Width = 330;
+            this.ColumnDescriptionExtended.Width = 400;
             // 
             // LabelCompleteCommand
             // 
-            this.LabelCompleteCommand.Location = new System.Drawing.Point(12, 568);
+            this.LabelCompleteCommand.Location = new System.Drawing.Point(12, 528);
             this.LabelCompleteCommand.Name = "LabelCompleteCommand";
-            this.LabelCompleteCommand.Size = new System.Drawing.Size(1132, 20);
+            this.LabelCompleteCommand.Size = new System.Drawing.Size(892, 20);
             this.LabelCompleteCommand.TabIndex = 7;
             // 
             // buttonCompCheck
             // 
-            this.buttonCompCheck.Location = new System.Drawing.Point(1156, 10);
+            this.buttonCompCheck.Location = new System.Drawing.Point(916, 10);
             this.buttonCompCheck.Name = "buttonCompCheck";
             this.buttonCompCheck.Size = new System.Drawing.Size(150, 23);
             this.buttonCompCheck.TabIndex = 8;
@@ -245,82 +245,82 @@ namespace BeltaTix
             this.CompCheckDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.ColumnCommand,
             this.ColumnCompatible});
-            this.CompCheckDataGridView.Location = new System.Drawing.Point(1156, 40);
+            this.CompCheckDataGridView.Location = new System.Drawing.Point(916, 40);
             this.CompCheckDataGridView.Name = "CompCheckDataGridView";
             this.CompCheckDataGridView.RowHeadersVisible = false;
-            this.CompCheckDataGridView.Size = new System.Drawing.Size(300, 290);
+            this.CompCheckDataGridView.Size = new System.Drawing.Size(240, 290);
             this.CompCheckDataGridView.TabIndex = 9;
             // 
             // ColumnCommand
             // 
             this.ColumnCommand.HeaderText = "Command";
             this.ColumnCommand.Name = "ColumnCommand";
-            this.ColumnCommand.Width = 140;
+            this.ColumnCommand.Width = 110;
             // 
             // ColumnCompatible
             // 
             this.ColumnCompatible.HeaderText = "Compatible";
             this.ColumnCompatible.Name = "ColumnCompatible";
-            this.ColumnCompatible.Width = 140;
+            this.ColumnCompatible.Width = 110;
             // 
             // labelCurrentOwner
             // 
             this.labelCurrentOwner.AutoSize = true;
-            this.labelCurrentOwner.Location = new System.Drawing.Point(1156, 340);
+            this.labelCurrentOwner.Location = new System.Drawing.Point(916, 340);
             this.labelCurrentOwner.Name = "labelCurrentOwner";
             this.labelCurrentOwner.Text = "Current owner";
             // 
             // textBoxCurrentOwner
             // 
-            this.textBoxCurrentOwner.Location = new System.Drawing.Point(1156, 356);
+            this.textBoxCurrentOwner.Location = new System.Drawing.Point(916, 356);
             this.textBoxCurrentOwner.Name = "textBoxCurrentOwner";
             this.textBoxCurrentOwner.ReadOnly = true;
-            this.textBoxCurrentOwner.Size = new System.Drawing.Size(300, 20);
+            this.textBoxCurrentOwner.Size = new System.Drawing.Size(240, 20);
             this.textBoxCurrentOwner.TabIndex = 10;
             // 
             // labelNewOwner
             // 
             this.labelNewOwner.AutoSize = true;
-            this.labelNewOwner.Location = new System.Drawing.Point(1156, 384);
+            this.labelNewOwner.Location = new System.Drawing.Point(916, 384);
             this.labelNewOwner.Name = "labelNewOwner";
             this.labelNewOwner.Text = "New owner";
             // 
             // textBoxNewOwner
             // 
-            this.textBoxNewOwner.Location = new System.Drawing.Point(1156, 400);
+            this.textBoxNewOwner.Location = new System.Drawing.Point(916, 400);
             this.textBoxNewOwner.MaxLength = 31;
             this.textBoxNewOwner.Name = "textBoxNewOwner";
-            this.textBoxNewOwner.Size = new System.Drawing.Size(220, 20);
+            this.textBoxNewOwner.Size = new System.Drawing.Size(170, 20);
             this.textBoxNewOwner.TabIndex = 11;
             // 
             // buttonUpdateOwner
             // 
-            this.buttonUpdateOwner.Location = new System.Drawing.Point(1382, 398);
+            this.buttonUpdateOwner.Location = new System.Drawing.Point(1092, 398);
             this.buttonUpdateOwner.Name = "buttonUpdateOwner";
-            this.buttonUpdateOwner.Size = new System.Drawing.Size(74, 23);
+            this.buttonUpdateOwner.Size = new System.Drawing.Size(64, 23);
             this.buttonUpdateOwner.TabIndex = 12;
             this.buttonUpdateOwner.Text = "Update";
             this.buttonUpdateOwner.Click += new System.EventHandler(this.buttonUpdateOwner_Click);
             // 
             // labelLensOD
             // 
-            this.labelLensOD.Location = new System.Drawing.Point(1156, 428);
+            this.labelLensOD.Location = new System.Drawing.Point(916, 428);
             this.labelLensOD.Name = "labelLensOD";
-            this.labelLensOD.Size = new System.Drawing.Size(300, 20);
+            this.labelLensOD.Size = new System.Drawing.Size(240, 20);
             // 
             // labelStartupUnit
             // 
             this.labelStartupUnit.AutoSize = true;
-            this.labelStartupUnit.Location = new System.Drawing.Point(1156, 460);
+            this.labelStartupUnit.Location = new System.Drawing.Point(916, 460);
             this.labelStartupUnit.Name = "labelStartupUnit";
             this.labelStartupUnit.Text = "Start-up unit";
             // 
             // textBoxCurrentStartupUnit
             // 
-            this.textBoxCurrentStartupUnit.Location = new System.Drawing.Point(1156, 476);
+            this.textBoxCurrentStartupUnit.Location = new System.Drawing.Point(916, 476);
             this.textBoxCurrentStartupUnit.Name = "textBoxCurrentStartupUnit";
             this.textBoxCurrentStartupUnit.ReadOnly = true;
-            this.textBoxCurrentStartupUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCurrentStartupUnit.Size = new System.Drawing.Size(80, 20);
             this.textBoxCurrentStartupUnit.TabIndex = 13;
             // 
             // comboBoxNewStartupUnit
@@ -329,32 +329,32 @@ namespace BeltaTix
             this.comboBoxNewStartupUnit.Items.AddRange(new object[] {
             "Imperial",
             "Metric"});
-            this.comboBoxNewStartupUnit.Location = new System.Drawing.Point(1262, 476);
+            this.comboBoxNewStartupUnit.Location = new System.Drawing.Point(1002, 476);
             this.comboBoxNewStartupUnit.Name = "comboBoxNewStartupUnit";
-            this.comboBoxNewStartupUnit.Size = new System.Drawing.Size(100, 21);
+            this.comboBoxNewStartupUnit.Size = new System.Drawing.Size(84, 21);
             this.comboBoxNewStartupUnit.TabIndex = 14;
             this.comboBoxNewStartupUnit.SelectedIndexChanged += new System.EventHandler(this.comboBoxNewStartupUnit_SelectedIndexChanged);
             // 
             // buttonStartupUnitApply
             // 
             this.buttonStartupUnitApply.Enabled = false;
-            this.buttonStartupUnitApply.Location = new System.Drawing.Point(1382, 474);
+            this.buttonStartupUnitApply.Location = new System.Drawing.Point(1092, 474);
             this.buttonStartupUnitApply.Name = "buttonStartupUnitApply";
-            this.buttonStartupUnitApply.Size = new System.Drawing.Size(74, 23);
+            this.buttonStartupUnitApply.Size = new System.Drawing.Size(64, 23);
             this.buttonStartupUnitApply.TabIndex = 15;
             this.buttonStartupUnitApply.Text = "Apply";
             this.buttonStartupUnitApply.Click += new System.EventHandler(this.buttonStartupUnitApply_Click);
             // 
             // labelLensCal
             // 
-            this.labelLensCal.Location = new System.Drawing.Point(1156, 504);
+            this.labelLensCal.Location = new System.Drawing.Point(916, 504);
             this.labelLensCal.Name = "labelLensCal";
             this.labelLensCal.Size = new System.Drawing.Size(100, 20);
             // 
             // radioButtonImperial
             // 
             this.radioButtonImperial.AutoSize = true;
-            this.radioButtonImperial.Location = new System.Drawing.Point(1156, 530);
+            this.radioButtonImperial.Location = new System.Drawing.Point(916, 530);
             this.radioButtonImperial.Name = "radioButtonImperial";
             this.radioButtonImperial.TabIndex = 16;
             this.radioButtonImperial.Text = "Imperial";
@@ -363,7 +363,7 @@ namespace BeltaTix
             // radioButtonMetric
             // 
             this.radioButtonMetric.AutoSize = true;
-            this.radioButtonMetric.Location = new System.Drawing.Point(1262, 530);
+            this.radioButtonMetric.Location = new System.Drawing.Point(1002, 530);
             this.radioButtonMetric.Name = "radioButtonMetric";
             this.radioButtonMetric.TabIndex = 17;
             this.radioButtonMetric.Text = "Metric";
@@ -373,7 +373,7 @@ namespace BeltaTix
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1468, 600);
+            this.ClientSize = new System.Drawing.Size(1168, 560);
             this.Controls.Add(this.CommandSelect);
             this.Controls.Add(this.checkBoxContinuous);
             this.Controls.Add(this.LensDataGridView);
