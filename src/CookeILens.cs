@@ -29,6 +29,7 @@ namespace BeltaTix
             {
                 comCooke = new SerialPort(ComPortName, 9600);
                 comCooke.ReadTimeout = 500;
+                comCooke.ErrorReceived += comCooke_ErrorReceived;
                 comCooke.Open();
                 // Remains false when opening fails, because the catch below never sets it.
                 bConnectionEstablished = comCooke.IsOpen;

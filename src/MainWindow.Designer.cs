@@ -49,6 +49,7 @@ namespace BeltaTix
             this.labelLensCal = new System.Windows.Forms.Label();
             this.radioButtonImperial = new System.Windows.Forms.RadioButton();
             this.radioButtonMetric = new System.Windows.Forms.RadioButton();
+            this.timerContinuous = new System.Windows.Forms.Timer(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.LensDataGridView)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.LensDataGridViewExtended)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.CompCheckDataGridView)).BeginInit();
@@ -363,11 +364,17 @@ namespace BeltaTix
             // radioButtonMetric
             // 
             this.radioButtonMetric.AutoSize = true;
-            this.radioButtonMetric.Location = new System.Drawing.Point(1002, 530);
+            this.radioButtonMetric.Location = new System.Drawing.Point(1030, 530);
             this.radioButtonMetric.Name = "radioButtonMetric";
             this.radioButtonMetric.TabIndex = 17;
             this.radioButtonMetric.Text = "Metric";
             this.radioButtonMetric.CheckedChanged += new System.EventHandler(this.radioButtonMetric_CheckedChanged);
+            // 
+            // timerContinuous
+            // 
+            this.timerContinuous.Enabled = true;
+            this.timerContinuous.Interval = 200;
+            this.timerContinuous.Tick += new System.EventHandler(this.timerContinuous_Tick);
             // 
             // MainWindow
             // 
@@ -444,5 +451,6 @@ namespace BeltaTix
         private System.Windows.Forms.Label labelLensCal;
         private System.Windows.Forms.RadioButton radioButtonImperial;
         private System.Windows.Forms.RadioButton radioButtonMetric;
+        private System.Windows.Forms.Timer timerContinuous;
     }
 }

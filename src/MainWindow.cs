@@ -31,6 +31,7 @@ namespace BeltaTix
 			this.lensDataSet = lensDataSet;
 			this.shadingWindow = new ShadingWindow();
 			this.distortionWindow = new DistortionWindow();
+			this.cookeLens.serialConnectionLost += cookeLens_serialConnectionLost;
 
 			labelLensOD.Text = lensDataSet.NDataset.OwnerData;
 			textBoxCurrentOwner.Text = lensDataSet.NDataset.OwnerData;
@@ -49,6 +50,38 @@ namespace BeltaTix
 					labelLensCal.Text = "Meter";
 					radioButtonMetric.Checked = true;
 					break;
+			}
+		}
+
+		/// <summary>
+		/// While a continuous box is ticked, its viewer reads the lens again on every tick, so
+		/// streamed frames keep the tables and charts current. The timer stands still while the
+		/// lens is read, so the window gets a full interval between two reads.
+		/// </summary>
+		private void timerContinuous_Tick(object sender, EventArgs e)
+		{
+			timerContinuous.Stop();
+			if (checkBoxContinuous.Checked)
+			{
+				ProcessCoreCommandsViewer();
+			}
+			if (checkBoxContinuousExtended.Checked)
+			{
+				ProcessExtendedCommandsViewer();
+			}
+			timerContinuous.Start();
+		}
+
+		/// <summary>
+		/// A failed send or reply marks the link as down, which stops the viewers from writing
+		/// into the tables; the user is told once, when the link goes down.
+		/// </summary>
+		private void cookeLens_serialConnectionLost(object sender, EventArgs e)
+		{
+			if (cookeLens.bConnectionEstablished)
+			{
+				cookeLens.bConnectionEstablished = false;
+				MessageBox.Show("No serial connection via Cooke/i protocol.");
 			}
 		}
 
