@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Drawing;
 using System.Windows.Forms;
@@ -50,6 +51,15 @@ namespace BeltaTix
 					labelLensCal.Text = "Meter";
 					radioButtonMetric.Checked = true;
 					break;
+			}
+
+			// The shading and distortion overlays come from the metadata file named after the
+			// lens type, where one ships beside the program.
+			string lensTypeName = cookeLens.SendCommand_K4("K4").NameOfLensType?.Trim() ?? "";
+			string metadataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, lensTypeName + ".csv");
+			if (lensTypeName != "" && File.Exists(metadataFile))
+			{
+				metadata = MetadataParser.parse(lensTypeName, File.ReadAllText(metadataFile));
 			}
 		}
 

@@ -46,10 +46,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Axis axisX = ChartAreas.Count > 0 ? ChartAreas[0].AxisX : new Axis();
             Axis axisY = ChartAreas.Count > 0 ? ChartAreas[0].AxisY : new Axis();
             List<DataPoint> all = Series.SelectMany(s => s.Points).ToList();
-            double xMin = Limit(axisX.Minimum, all.Select(p => p.X).Concat(new[] { 0d }), Enumerable.Min);
-            double xMax = Limit(axisX.Maximum, all.Select(p => p.X), Enumerable.Max);
-            double yMin = Limit(axisY.Minimum, all.Select(p => p.Y).Concat(new[] { 0d }), Enumerable.Min);
-            double yMax = Limit(axisY.Maximum, all.Select(p => p.Y), Enumerable.Max);
+            double xMin = Limit(axisX.Minimum, all.Select(p => p.XValue).Concat(new[] { 0d }), Enumerable.Min);
+            double xMax = Limit(axisX.Maximum, all.Select(p => p.XValue), Enumerable.Max);
+            double yMin = Limit(axisY.Minimum, all.Select(p => p.YValues[0]).Concat(new[] { 0d }), Enumerable.Min);
+            double yMax = Limit(axisY.Maximum, all.Select(p => p.YValues[0]), Enumerable.Max);
             if (xMax <= xMin) xMax = xMin + 1;
             if (yMax <= yMin) yMax = yMin + 1;
 
@@ -68,8 +68,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 PointF[] points = series.Points
                     .Select(p => new PointF(
-                        plot.Left + (float)((p.X - xMin) / (xMax - xMin) * plot.Width),
-                        plot.Bottom - (float)((p.Y - yMin) / (yMax - yMin) * plot.Height)))
+                        plot.Left + (float)((p.XValue - xMin) / (xMax - xMin) * plot.Width),
+                        plot.Bottom - (float)((p.YValues[0] - yMin) / (yMax - yMin) * plot.Height)))
                     .ToArray();
                 using (Pen pen = new Pen(series.Color, 2))
                 {
@@ -172,13 +172,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class DataPoint
     {
-        internal readonly double X;
-        internal readonly double Y;
-
         public DataPoint(double x, double y)
         {
-            X = x;
-            Y = y;
+            XValue = x;
+            YValues = new[] { y };
         }
+
+        public double XValue { get; }
+        public double[] YValues { get; }
     }
 }
