@@ -55,9 +55,9 @@ namespace BeltaTix
 
 			// The shading and distortion overlays come from the metadata file named after the
 			// lens type, where one ships beside the program.
-			string lensTypeName = cookeLens.SendCommand_K4("K4").NameOfLensType?.Trim() ?? "";
+			string lensTypeName = cookeLens.SendCommand_K4("K4").NameOfLensType?.Trim();
 			string metadataFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, lensTypeName + ".csv");
-			if (lensTypeName != "" && File.Exists(metadataFile))
+			if (File.Exists(metadataFile))
 			{
 				metadata = MetadataParser.parse(lensTypeName, File.ReadAllText(metadataFile));
 			}

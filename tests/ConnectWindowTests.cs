@@ -26,6 +26,8 @@ namespace BeltaTix.Tests
             Assert.True(window.cookeLensInstance.bConnectionEstablished);
             Assert.True(window.LensDataSet.NDataset.CompatibleWithCooke);
             Assert.Equal("BT0012345", window.LensDataSet.NDataset.SerialNumber);
+            var version = (Label)typeof(ConnectWindow).GetField("labelVersion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+            Assert.Equal("Version 1.0.0.0", version.Text);
             window.cookeLensInstance.comCooke.Close();
         }
 

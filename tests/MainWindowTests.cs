@@ -120,7 +120,19 @@ namespace BeltaTix.Tests
                 Assert.True(shading.Parent.Visible && distortion.Parent.Visible);
                 ((Form)shading.Parent).Close();
                 Assert.False(shading.Parent.Visible);
-                Assert.False(shading.IsDisposed);
+                viewer.Click("buttonVisualize");
+                Assert.True(shading.Parent.Visible);
+            }
+        }
+
+        [Fact]
+        public void MovingTheWindowRecordsWhen()
+        {
+            using (var viewer = new Viewer(Line.SharedPort))
+            {
+                System.DateTime before = System.DateTime.Now;
+                viewer.Window.Location = new Point(viewer.Window.Left + 10, viewer.Window.Top);
+                Assert.True(viewer.Get<System.DateTime>("dateOfLastWindowMove") >= before);
             }
         }
 
