@@ -289,7 +289,6 @@ namespace BeltaTix
             // textBoxNewOwner
             // 
             this.textBoxNewOwner.Location = new System.Drawing.Point(916, 400);
-            this.textBoxNewOwner.MaxLength = 31;
             this.textBoxNewOwner.Name = "textBoxNewOwner";
             this.textBoxNewOwner.Size = new System.Drawing.Size(170, 20);
             this.textBoxNewOwner.TabIndex = 11;

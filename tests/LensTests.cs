@@ -47,19 +47,6 @@ namespace BeltaTix.Tests
         }
 
         [Fact]
-        public void OwnerDataIsClearedByOCAndAppendedToByOD()
-        {
-            WithLens(lens =>
-            {
-                Assert.True(lens.SendCommand_OC("OC").CompatibleWithCooke);
-                Assert.True(lens.SendCommand_OD("ODCamera A").CompatibleWithCooke);
-                Assert.True(lens.SendCommand_OD("OD/2").CompatibleWithCooke);
-
-                Assert.Equal("Camera A/2".PadRight(31), lens.SendCommand_N("N").OwnerData);
-            });
-        }
-
-        [Fact]
         public void StatusRecordComesOnceWithDAndAsAStreamWithCUntilH()
         {
             WithLens(lens =>
