@@ -47,9 +47,9 @@ namespace BeltaTix
             {
                 case "N":
                     SetUpTableGridView(3, false);   //returns status byte normally
-                    // The loop starts at 1 with a strict upper bound, so it adds one row fewer
-                    // than the bound. Here that is 7 rows.
-                    for (k = 1; k < 8; k++)
+                    // The loop starts at 0 with a strict upper bound, so it adds as many rows as
+                    // the bound. Here that is 8 rows.
+                    for (k = 0; k < 8; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -58,8 +58,8 @@ namespace BeltaTix
 
                 case "D":
                     SetUpTableGridView(3, false);   //returns status byte normally
-                    // This loop adds 10 rows.
-                    for (k = 1; k < 11; k++)
+                    // This loop adds 11 rows.
+                    for (k = 0; k < 11; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -70,7 +70,7 @@ namespace BeltaTix
                     // C runs only in continuous mode, so the continuous check box is forced on and
                     // locked.
                     SetUpTableGridView(3, true);    //only supports continuous mode
-                    for (k = 1; k < 11; k++)
+                    for (k = 0; k < 11; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -82,8 +82,8 @@ namespace BeltaTix
 
                 case "Kd":
                     SetUpTableGridView(4, false);
-                    // This loop adds 28 rows, and the fourth column is shown for the K tables.
-                    for (k = 1; k < 29; k++)
+                    // This loop adds 29 rows, and the fourth column is shown for the K tables.
+                    for (k = 0; k < 29; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -92,7 +92,7 @@ namespace BeltaTix
 
                 case "Kc":
                     SetUpTableGridView(4, true);
-                    for (k = 1; k < 29; k++)
+                    for (k = 0; k < 29; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -104,7 +104,7 @@ namespace BeltaTix
 
                 case "K4":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -113,7 +113,7 @@ namespace BeltaTix
 
                 case "K3":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -122,7 +122,7 @@ namespace BeltaTix
 
                 case "P":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -131,7 +131,7 @@ namespace BeltaTix
 
                 case "B":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -140,8 +140,8 @@ namespace BeltaTix
 
                 case "OS":
                     SetUpTableGridView(3, false);
-                    // This loop adds 6 rows.
-                    for (k = 1; k < 7; k++)
+                    // This loop adds 7 rows.
+                    for (k = 0; k < 7; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -150,8 +150,8 @@ namespace BeltaTix
 
                 case "OT":
                     SetUpTableGridView(3, false);
-                    // This loop adds 2 rows.
-                    for (k = 1; k < 3; k++)
+                    // This loop adds 3 rows.
+                    for (k = 0; k < 3; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -160,7 +160,7 @@ namespace BeltaTix
 
                 case "X":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -169,7 +169,7 @@ namespace BeltaTix
 
                 case "Y":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -178,7 +178,7 @@ namespace BeltaTix
 
                 case "V":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -187,7 +187,7 @@ namespace BeltaTix
 
                 case "W":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -196,7 +196,7 @@ namespace BeltaTix
 
                 case "OX":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -205,7 +205,7 @@ namespace BeltaTix
 
                 case "OY":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -214,7 +214,7 @@ namespace BeltaTix
 
                 case "Ka":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -230,7 +230,7 @@ namespace BeltaTix
                 case "Kb6":
                 case "Kb7":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -250,7 +250,7 @@ namespace BeltaTix
                 case "W08":
                 case "W09":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -261,7 +261,7 @@ namespace BeltaTix
 
                 case "G":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -270,7 +270,7 @@ namespace BeltaTix
 
                 case "OC + OD":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -279,7 +279,7 @@ namespace BeltaTix
 
                 case "OH":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -287,7 +287,7 @@ namespace BeltaTix
                     break;
                 case "H":
                     SetUpTableGridView(3, false);
-                    for (k = 1; k < 1; k++)
+                    for (k = 0; k < 1; k++)
                     {
                         LensDataGridView.Rows.Add(new object[4]);
                     }
@@ -325,9 +325,9 @@ namespace BeltaTix
             {
                 case "Zd":
                     SetUpTableGridViewExtended(4, false);
-                    // This loop adds 33 rows for Zd. Zc uses the same count, so the two layouts
+                    // This loop adds 34 rows for Zd. Zc uses the same count, so the two layouts
                     // match.
-                    for (k = 1; k < 34; k++)
+                    for (k = 0; k < 34; k++)
                     {
                         LensDataGridViewExtended.Rows.Add(new object[4]);
                     }
@@ -336,7 +336,7 @@ namespace BeltaTix
                     break;
                 case "Zc":
                     SetUpTableGridViewExtended(4, true);
-                    for (k = 1; k < 34; k++)
+                    for (k = 0; k < 34; k++)
                     {
                         LensDataGridViewExtended.Rows.Add(new object[4]);
                     }
@@ -348,8 +348,8 @@ namespace BeltaTix
                     break;
                 case "Zd1":
                     SetUpTableGridViewExtended(4, false);
-                    // This loop adds 66 rows for Zd1 and Zc1, twice the Zd count.
-                    for (k = 1; k < 67; k++)
+                    // This loop adds 67 rows for Zd1 and Zc1, twice the Zd count.
+                    for (k = 0; k < 67; k++)
                     {
                         LensDataGridViewExtended.Rows.Add(new object[4]);
                     }
@@ -358,7 +358,7 @@ namespace BeltaTix
                     break;
                 case "Zc1":
                     SetUpTableGridViewExtended(4, true);
-                    for (k = 1; k < 67; k++)
+                    for (k = 0; k < 67; k++)
                     {
                         LensDataGridViewExtended.Rows.Add(new object[4]);
                     }

@@ -19,11 +19,13 @@ namespace BeltaTix.Tests
                 Assert.Equal("BT0012345", Viewer.Cell(viewer.Grid, 0, 1));
                 Assert.Equal("Serial Number - 9 characters", Viewer.Cell(viewer.Grid, 0, 3));
                 Assert.Equal("050", Viewer.Cell(viewer.Grid, 3, 1));
+                Assert.Equal("1.05", Viewer.Cell(viewer.Grid, 7, 1));
                 Assert.False(viewer.Grid.Columns[2].Visible);
                 Assert.StartsWith("NSBT0012345O", viewer.Label);
 
                 viewer.Choose("CommandSelect", "D");
                 Assert.Equal("0120", Viewer.Cell(viewer.Grid, 8, 1));
+                Assert.Equal("BT0012345", Viewer.Cell(viewer.Grid, 10, 1));
                 Assert.StartsWith("D", viewer.Label);
 
                 viewer.Choose("CommandSelect", "Kd");
@@ -33,6 +35,7 @@ namespace BeltaTix.Tests
 
                 viewer.Choose("CommandSelect", "K4");
                 Assert.Equal("DemoPrime50", viewer.Label.Trim());
+                Assert.Equal("DemoPrime50", Viewer.Cell(viewer.Grid, 0, 1)?.Trim());
 
                 viewer.Choose("CommandSelect", "G");
                 Assert.Equal("!", viewer.Label);
@@ -105,6 +108,7 @@ namespace BeltaTix.Tests
                 viewer.Choose("CommandSelectExtended", "Zd");
                 Assert.Equal("28 + 5", Viewer.Cell(viewer.ExtendedGrid, 4, 1));
                 Assert.Equal("1000", Viewer.Cell(viewer.ExtendedGrid, 10, 1));
+                Assert.Equal("Distortion data for image height 21.4 mm - Byte 2", Viewer.Cell(viewer.ExtendedGrid, 33, 3));
                 Chart shading = viewer.Get<ShadingWindow>("shadingWindow").chartShading;
                 Chart distortion = viewer.Get<DistortionWindow>("distortionWindow").chartDistortion;
                 Assert.Equal(6, shading.Series["Shading"].Points.Count);
@@ -113,6 +117,7 @@ namespace BeltaTix.Tests
                 viewer.Choose("CommandSelectExtended", "Zd1");
                 Assert.Equal("50", Viewer.Cell(viewer.ExtendedGrid, 0, 1));
                 Assert.Equal("Shading data for image height 21.4 mm - Byte 1", Viewer.Cell(viewer.ExtendedGrid, 49, 3));
+                Assert.Equal("Distortion data for image height 25 mm - Byte 2", Viewer.Cell(viewer.ExtendedGrid, 66, 3));
                 Assert.Equal(7, shading.Series["Shading"].Points.Count);
                 Assert.Equal(7, distortion.Series["Distortion"].Points.Count);
 
