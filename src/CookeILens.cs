@@ -79,7 +79,7 @@ namespace BeltaTix
         public bool bConnectionEstablished { get; set; }
 
         /// <summary>
-        /// Reads the identity record. A reply shorter than 64 characters, or a failed read, raises
+        /// Reads the identity record. A reply shorter than 65 characters, or a failed read, raises
         /// serialConnectionLost; the previous field values then stay in place.
         /// </summary>
         public LensData.LensIdentity SendCommand_N(string sCommandString)
@@ -114,7 +114,7 @@ namespace BeltaTix
             LensDataSet.NDataset.CompleteCommand = ReadString.TrimEnd('\u000A', '\u000d', '\0');
 
             // Only update other status strings if formatting checks out.
-            if (ReadString.Length >= 64)
+            if (ReadString.Length >= 65)
             {
                 // Each field follows its marker letter. Example: 'S' at 1 starts the serial number
                 // at 2 with 9 characters, ending before 'O' at 11.
@@ -204,7 +204,7 @@ namespace BeltaTix
             dataset.CompatibleWithCooke = false;
 
             // Check for correct formatting:
-            if (sReadString.Length < 73)
+            if (sReadString.Length < 74)
             {
                 return false;
             }
@@ -285,7 +285,7 @@ namespace BeltaTix
             LensDataSet.CDataset.CompleteCommand = ReadString.TrimEnd('\u000A', '\u000d', '\0');
 
             // Only update other status strings if formatting checks out.
-            if (ReadString.Length >= 73)
+            if (ReadString.Length >= 74)
             {
                 LensDataSet.CDataset.ActualFocusDistance = ReadString.Substring(1, 7);
                 LensDataSet.CDataset.ActualApertureSetting = ReadString.Substring(9, 4);
@@ -358,7 +358,7 @@ namespace BeltaTix
             LensDataSet.CDataset.CompleteCommand = ReadString;
 
             // Only update other status strings if formatting checks out.
-            if (ReadString.Length >= 73)
+            if (ReadString.Length >= 74)
             {
                 LensDataSet.CDataset.ActualFocusDistance = ReadString.Substring(1, 7);
                 LensDataSet.CDataset.ActualApertureSetting = ReadString.Substring(9, 4);
@@ -1853,7 +1853,7 @@ namespace BeltaTix
             // Set response
             LensDataSet.FDataset.CompleteCommand = ReadString.TrimEnd('\u000A', '\u000d', '\0');
             // The highest index checked is 60 ('B'), so 61 characters are the minimum.
-            if (ReadString.Length >= 61)
+            if (LensDataSet.FDataset.CompleteCommand.Length >= 61)
             {
                 LensDataSet.FDataset.SerialNumber = ReadString.Substring(2, 9);
                 LensDataSet.FDataset.OwnerData = ReadString.Substring(12, 31);

@@ -23,7 +23,7 @@ namespace BeltaTix.Tests
 
         private static readonly byte[] End = { 10, 13 };
 
-        private static string DRecord(char first = 'D') =>
+        internal static string DRecord(char first = 'D') =>
             first + "0002500" + "T0336" + "t2.8+5" + "Z0000" + "H0027100" + "N0001800" + "F0004200" + "V040.5" + "E0120" + "z0000" + "SBT0012345";
 
         [Fact]
@@ -53,7 +53,7 @@ namespace BeltaTix.Tests
             Assert.Equal(DRecord('X'), dataset.CompleteCommand);
             Assert.Equal("0002500", dataset.ActualFocusDistance);
 
-            Assert.False(CookeILens.DatasetForResponse_D(DRecord().Substring(0, 60), ref dataset));
+            Assert.False(CookeILens.DatasetForResponse_D(DRecord().Substring(0, 73), ref dataset));
             Assert.False(dataset.CompatibleWithCooke);
         }
 

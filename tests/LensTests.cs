@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.IO.Ports;
+using System.Text;
+using System.Threading;
 using BeltaTix.Logic;
 using Xunit;
 
@@ -150,6 +153,50 @@ namespace BeltaTix.Tests
                 Assert.Equal("M", lens.SendCommand_N("N").StartUpUnits);
                 Assert.True(lens.SendCommand_Ka("Ka").CompatibleWithCooke && lens.SendCommand_G("G").CompatibleWithCooke && lens.SendCommand_OH("OH").CompatibleWithCooke);
             });
+        }
+
+        [Fact]
+        public void RepliesOneCharacterShortOfTheirLayoutAreALostLink()
+        {
+            using (var line = new Line("/dev/ttyUSB94"))
+            using (var fromViewer = new FileStream("/tmp/test-end-ttyUSB94", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
+            using (var toViewer = new FileStream("/tmp/test-end-ttyUSB94", FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
+            {
+                bool streaming = true;
+                string record = "SBT0012345O" + new string(' ', 31) + "LPN050M000UMT95  ";
+                void Command() { while (fromViewer.ReadByte() != '\r') { } }
+                void Send(string text) { toViewer.Write(Encoding.ASCII.GetBytes(text), 0, text.Length); toViewer.Flush(); }
+                // A lens whose N reply stops before the firmware's last digit, whose F echo lacks
+                // the final 'B' and whose status frames lack the serial number's last character.
+                var far = new Thread(() =>
+                {
+                    Command();
+                    Send("N" + record + "B1.0");
+                    Command();
+                    Send("F" + record + "\n\r");
+                    Command();
+                    Send("C!\n\r");
+                    while (streaming) { Send(DecoderTests.DRecord().Substring(0, 73) + "\n\r"); Thread.Sleep(100); }
+                }) { IsBackground = true };
+                far.Start();
+
+                var lens = new CookeILens(line.Port);
+                int lost = 0;
+                lens.serialConnectionLost += (s, e) => lost++;
+                try
+                {
+                    lens.SendCommand_N("N");
+                    lens.SendCommand_F("F", lens.LensDataSet.NDataset);
+                    lens.SendCommand_C("C");
+                    lens.ReadCommand_C();
+                    Assert.Equal(4, lost);
+                }
+                finally
+                {
+                    streaming = false;
+                    lens.comCooke.Close();
+                }
+            }
         }
 
         [Fact]
