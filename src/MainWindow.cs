@@ -529,6 +529,7 @@ namespace BeltaTix
                                 if (cookeLens.bConnectionEstablished == true) { LabelCompleteCommand.Text = cookeLens.LensDataSet.ODDataset.CompleteCommand; }
                             }
                         }
+                        frm.Dispose();
                         break;
                     //================================================================
                     case "OH":
