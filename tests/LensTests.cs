@@ -159,8 +159,8 @@ namespace BeltaTix.Tests
         public void RepliesOneCharacterShortOfTheirLayoutAreALostLink()
         {
             using (var line = new Line("/dev/ttyUSB94"))
-            using (var fromViewer = new FileStream("/tmp/test-end-ttyUSB94", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
-            using (var toViewer = new FileStream("/tmp/test-end-ttyUSB94", FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
+            using (var fromViewer = new FileStream(line.End, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
+            using (var toViewer = new FileStream(line.End, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
             {
                 bool streaming = true;
                 string record = "SBT0012345O" + new string(' ', 31) + "LPN050M000UMT95  ";
@@ -194,6 +194,7 @@ namespace BeltaTix.Tests
                 finally
                 {
                     streaming = false;
+                    far.Join(1000);
                     lens.comCooke.Close();
                 }
             }

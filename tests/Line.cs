@@ -19,21 +19,23 @@ namespace BeltaTix.Tests
             ?? throw new InvalidOperationException("Run the tests through stubs/with-lens.sh.");
 
         public readonly string Port;
+        /// <summary>The line's far end, where a test may stand in for the lens itself.</summary>
+        public readonly string End;
         private readonly Process socat;
         private Process lens;
 
         public Line(string port, params string[] lensOptions)
         {
             Port = port;
-            string end = "/tmp/test-end-" + Path.GetFileName(port);
-            socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={port} pty,raw,echo=0,link={end}") { UseShellExecute = false });
-            for (int i = 0; i < 50 && !(File.Exists(port) && File.Exists(end)); i++)
+            End = "/tmp/test-end-" + Path.GetFileName(port);
+            socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={port} pty,raw,echo=0,link={End}") { UseShellExecute = false });
+            for (int i = 0; i < 50 && !(File.Exists(port) && File.Exists(End)); i++)
             {
                 Thread.Sleep(100);
             }
             if (lensOptions.Length > 0)
             {
-                lens = Process.Start(new ProcessStartInfo("mono", $"{Environment.GetEnvironmentVariable("LENS_STANDIN")} --port {end} {string.Join(" ", lensOptions)}")
+                lens = Process.Start(new ProcessStartInfo("mono", $"{Environment.GetEnvironmentVariable("LENS_STANDIN")} --port {End} {string.Join(" ", lensOptions)}")
                 {
                     UseShellExecute = false,
                     RedirectStandardOutput = true,
