@@ -11,12 +11,8 @@ namespace BeltaTix
 {
     public partial class MainWindow : Form
     {
-        //** Cluster Code Starts Here **
         private void CommandSelect_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            /*
-             * CommandSelect is the control 
-             */
             int k = 0;
 
             // Every selection except H first checks whether the previous one was a continuous
@@ -374,7 +370,6 @@ namespace BeltaTix
             //proccess extended commands
             ProcessExtendedCommandsViewer();
         }
-        //** Cluster Code Ends Here **
 
         //Changes the number of columns displayed.
         //Disables the continuous check box when in continuous mode as it doesn't make sense to query something once if it's always being sent.
@@ -440,7 +435,6 @@ namespace BeltaTix
 
         }
 
-        //** Cluster Code starts here **
         ///This section will run through each of the commands in the command compatibility check and repeat the corresponding
         ///command in order to verify the command results with the current firmaware version
         private void buttonCompCheck_Click(object sender, EventArgs e)
@@ -615,9 +609,7 @@ namespace BeltaTix
             // label.
             LabelCompleteCommand.Text = "Test completed!";
         }
-        //** Cluster code ends here **
 
-        //** Cluster code starts here **
         ///if button "Update"is clicked... new owner input from textBox gets writen into lensData.LensIdentity
         ///Cooke commands Uf,F and UX set "AcceptChanged=true"
         private void buttonUpdateOwner_Click(object sender, EventArgs e)
@@ -646,7 +638,6 @@ namespace BeltaTix
             cookeLens.SendCommand_UX("UX");
 
         }
-        //** Cluster code starts here **
 
         private void buttonShowShadingAndDistortionWindows_Click(object sender, EventArgs e)
         {
@@ -666,7 +657,6 @@ namespace BeltaTix
         If Im or Meter are set to CookeCalibrationUnit, then TX or TY should report the distances in these values.
         Setting the OX or OY parameter requires another unlock password. The password is not known.
         */
-        //** Cluster code starts here **///Cluster Code
         private void buttonStartupUnitApply_Click(object sender, EventArgs e)
         {
             switch (comboBoxNewStartupUnit.Text)
@@ -738,8 +728,6 @@ namespace BeltaTix
                 lensDataSet.YDataset = cookeLens.SendCommand_Y("Y");
             }
         }
-
-        //** Cluster code endex here **
 
 
         private void MainWindow_Move(object sender, EventArgs e)
@@ -877,7 +865,6 @@ namespace BeltaTix
                 }
             }       
         }
-        //** Cluster code ends here **
 
         protected override void Dispose(bool disposing)
         {
