@@ -595,7 +595,7 @@ namespace BeltaTix
                     // Each wire byte carries only its low 6 bits, so four bytes give 24 bits,
                     // first byte most significant. Example: low bits 1, 2, 3, 4 give
                     // (1<<18)|(2<<12)|(3<<6)|4 = 270532.
-                    dataset.iFocusDistance |= (((int)(bReadBytes[i + 1] & 0x3f)) << (18 - 6 * i));
+                    dataset.iFocusDistance |= (bReadBytes[i + 1] & 0x3f) << (18 - 6 * i);
                 }
                 // Keeps the 24 bits built from the four 6-bit groups; the 0x3f masks already clear
                 // the high bits of every byte.
@@ -612,7 +612,7 @@ namespace BeltaTix
                 {
                     // Two 6-bit groups give a 12-bit value. Example: low bits 1 and 5 give
                     // (1<<6)|5 = 69.
-                    dataset.iApertureValue |= (((int)(bReadBytes[i + 5] & 0x3f)) << ((6 - 6 * i)));
+                    dataset.iApertureValue |= (bReadBytes[i + 5] & 0x3f) << (6 - 6 * i);
                 }
                 dataset.iApertureValue &= 0xfff;
 
@@ -623,9 +623,9 @@ namespace BeltaTix
                 }
 
                 // Decode T_STOP, T0.0 to T51.9, HEX 3C to FB
-                dataset.iApertureTStopInteger |= (int)(bReadBytes[7] & 0x7f);
-                dataset.iApertureTStopInteger |= (int)((bReadBytes[8] & 0x40) << 1);
-                dataset.iApertureTStopIntegerFraction |= (int)(bReadBytes[8] & 0x0f);
+                dataset.iApertureTStopInteger |= bReadBytes[7] & 0x7f;
+                dataset.iApertureTStopInteger |= (bReadBytes[8] & 0x40) << 1;
+                dataset.iApertureTStopIntegerFraction |= bReadBytes[8] & 0x0f;
                 // The integer can reach 255 because bit 6 of byte 8 lands on bit 7.
                 dataset.iApertureTStopInteger &= 0xff;
                 dataset.iApertureTStopIntegerFraction &= 0x0f;
@@ -637,8 +637,8 @@ namespace BeltaTix
                 }
 
                 // Decode ZOOM_POS, 0.4 to 99.9 mm
-                dataset.iZoom |= (int)((bReadBytes[9] & 0x0f) << 6);
-                dataset.iZoom |= (int)(bReadBytes[10] & 0x3f);
+                dataset.iZoom |= (bReadBytes[9] & 0x0f) << 6;
+                dataset.iZoom |= bReadBytes[10] & 0x3f;
                 dataset.iZoom &= 0x3ff;
 
                 // Store original bitstream
@@ -650,7 +650,7 @@ namespace BeltaTix
                 // Decode HYPERFOCAL_DIST, 0 to 999999 ft.
                 for (i = 0; i <= 3; i++)
                 {
-                    dataset.iHyperfocalDistance |= (((int)(bReadBytes[i + 11] & 0x3f)) << (18 - 6 * i));
+                    dataset.iHyperfocalDistance |= (bReadBytes[i + 11] & 0x3f) << (18 - 6 * i);
                 }
                 dataset.iHyperfocalDistance &= 0xffffff;
 
@@ -663,7 +663,7 @@ namespace BeltaTix
                 // Decode NEAR_FOCUS, 0 to 999999 ft
                 for (i = 0; i <= 3; i++)
                 {
-                    dataset.iNearFocusDistance |= ((int)(bReadBytes[i + 15] & 0x3f) << (18 - 6 * i));
+                    dataset.iNearFocusDistance |= (bReadBytes[i + 15] & 0x3f) << (18 - 6 * i);
                 }
                 dataset.iNearFocusDistance &= 0xffffff;
 
@@ -676,7 +676,7 @@ namespace BeltaTix
                 // Decode FAR_FOCUS, 0 to 999999 ft
                 for (i = 0; i <= 3; i++)
                 {
-                    dataset.iFarFocusDistance |= (((int)(bReadBytes[i + 19] & 0x3f)) << (18 - 6 * i));
+                    dataset.iFarFocusDistance |= (bReadBytes[i + 19] & 0x3f) << (18 - 6 * i);
                 }
                 dataset.iFarFocusDistance &= 0xffffff;
 
@@ -687,8 +687,8 @@ namespace BeltaTix
                 }
 
                 // Decode HFOV, bit 7 to bit 0
-                dataset.iHorizontalFieldOfView |= ((int)(bReadBytes[23] & 0x1f)) << 6;
-                dataset.iHorizontalFieldOfView |= (int)(bReadBytes[24] & 0x3f);
+                dataset.iHorizontalFieldOfView |= (bReadBytes[23] & 0x1f) << 6;
+                dataset.iHorizontalFieldOfView |= bReadBytes[24] & 0x3f;
                 dataset.iHorizontalFieldOfView &= 0x7ff;
 
                 // Store original bitstream
@@ -698,8 +698,8 @@ namespace BeltaTix
                 }
 
                 // Decode EP_POS, 10 to 1000, uses sign (Serious -+mm, other +mm)
-                dataset.iEntrancePupilPosition |= (((int)(bReadBytes[25] & 0x2f)) << 6);
-                dataset.iEntrancePupilPosition |= ((int)(bReadBytes[26] & 0x3f));
+                dataset.iEntrancePupilPosition |= (bReadBytes[25] & 0x2f) << 6;
+                dataset.iEntrancePupilPosition |= bReadBytes[26] & 0x3f;
                 dataset.iEntrancePupilPosition &= 0x3ff;
                 // Bit 5 of the first byte is the sign. Example: byte 25 = 0x23 and byte 26 low
                 // bits 0x10 give magnitude (3<<6)|16 = 208, so the result is -208.
@@ -718,8 +718,8 @@ namespace BeltaTix
                 // Decode NORM_ZOOM, 0 to 999
                 if (sResponseString[29] == 'S')									// Servo
                 {
-                    dataset.iNormalizedZoomValue |= ((int)(bReadBytes[27] & 0x0f)) << 6;
-                    dataset.iNormalizedZoomValue |= ((int)(bReadBytes[28] & 0x3f));
+                    dataset.iNormalizedZoomValue |= (bReadBytes[27] & 0x0f) << 6;
+                    dataset.iNormalizedZoomValue |= bReadBytes[28] & 0x3f;
                     dataset.iNormalizedZoomValue &= 0x3ff;
 
                     // Store original bitstream
@@ -960,7 +960,7 @@ namespace BeltaTix
             // Decode FOCUS_DIST, 0 to 999999 ft.
             for (i = 0; i <= 3; i++)
             {
-                dataset.iFocusDistance |= ((int)(bReadBytes[i + 1] & 0x3f)) << (18 - 6 * i);
+                dataset.iFocusDistance |= (bReadBytes[i + 1] & 0x3f) << (18 - 6 * i);
             }
             dataset.iFocusDistance &= 0xffffff;
 
@@ -971,9 +971,9 @@ namespace BeltaTix
             }
 
             // Decode T_STOP, T0.0 to T51.9.
-            dataset.iApertureTStopInteger |= ((int)(bReadBytes[5] & 0x7f));
-            dataset.iApertureTStopInteger |= ((int)((bReadBytes[6] & 0x40)) << 1);
-            dataset.iApertureTStopIntegerFraction |= ((int)(bReadBytes[6] & 0x0f));
+            dataset.iApertureTStopInteger |= bReadBytes[5] & 0x7f;
+            dataset.iApertureTStopInteger |= (bReadBytes[6] & 0x40) << 1;
+            dataset.iApertureTStopIntegerFraction |= bReadBytes[6] & 0x0f;
             dataset.iApertureTStopInteger &= 0xff;
             dataset.iApertureTStopIntegerFraction &= 0x0f;
 
@@ -984,8 +984,8 @@ namespace BeltaTix
             }
 
             // Decode HFOV, bit 7 to bit 0
-            dataset.iHorizontalFieldOfView |= ((int)(bReadBytes[7] & 0x1f)) << 6;
-            dataset.iHorizontalFieldOfView |= ((int)(bReadBytes[8] & 0x3f));
+            dataset.iHorizontalFieldOfView |= (bReadBytes[7] & 0x1f) << 6;
+            dataset.iHorizontalFieldOfView |= bReadBytes[8] & 0x3f;
             dataset.iHorizontalFieldOfView &= 0x7ff;
 
             // Store original bitstream
@@ -995,10 +995,10 @@ namespace BeltaTix
             }
 
             // Decode EP_POS, 10 to 1000.
-            dataset.iEntrancePupilPosition |= ((int)(bReadBytes[9] & 0x2f)) << 6;
-            dataset.iEntrancePupilPosition |= ((int)(bReadBytes[10] & 0x3f));
+            dataset.iEntrancePupilPosition |= (bReadBytes[9] & 0x2f) << 6;
+            dataset.iEntrancePupilPosition |= bReadBytes[10] & 0x3f;
             dataset.iEntrancePupilPosition &= 0x3ff;
-            if (((int)bReadBytes[9] & 0x20) != 0)
+            if ((bReadBytes[9] & 0x20) != 0)
             {
                 dataset.iEntrancePupilPosition = -dataset.iEntrancePupilPosition;
             }
@@ -1016,7 +1016,7 @@ namespace BeltaTix
                 {
                     // Shading words use full 8-bit bytes, big-endian, unlike the 6-bit fields.
                     // Example: 0x12 and 0x34 give 0x1234 = 4660.
-                    dataset.iShadingData[iIndex] |= ((int)(bReadBytes[i + 11 + 2 * iIndex] & 0xff)) << (8 - 8 * i);
+                    dataset.iShadingData[iIndex] |= (bReadBytes[i + 11 + 2 * iIndex] & 0xff) << (8 - 8 * i);
                 }
                 dataset.iShadingData[iIndex] &= 0xffff;
             }
@@ -1033,7 +1033,7 @@ namespace BeltaTix
                 for (i = 0; i <= 1; i++)
                 {
                     // The distortion value is built from two bytes like the shading value.
-                    dataset.iDistortionData[iIndex] |= ((int)(bReadBytes[i + 23 + 2 * iIndex] & 0xff) << (8 - 8 * i));
+                    dataset.iDistortionData[iIndex] |= (bReadBytes[i + 23 + 2 * iIndex] & 0xff) << (8 - 8 * i);
                 }
                 // The cast to short sign-extends the 16-bit word. Example: 0xFF 0xFE gives 65534,
                 // which becomes -2.
@@ -1243,10 +1243,10 @@ namespace BeltaTix
             {
                 // The focal length integer is two 6-bit groups (12 bits). Byte 3 holds hundredths
                 // in its low 7 bits.
-                dataset.iFocalLength |= (((int)(bReadBytes[i + 1] & 0x3f) << (6 - 6 * i)));
+                dataset.iFocalLength |= (bReadBytes[i + 1] & 0x3f) << (6 - 6 * i);
             }
             dataset.iFocalLength &= 0xfff;
-            dataset.iFocalLengthFraction = (int)(bReadBytes[3] & 0x7f);
+            dataset.iFocalLengthFraction = bReadBytes[3] & 0x7f;
             // Example: integer 50 with fraction 25 gives 50.25. A fraction field of 100 or more
             // would raise the integer part.
             dataset.fFocalLength = dataset.iFocalLength + dataset.iFocalLengthFraction / 100.0f;
@@ -1260,7 +1260,7 @@ namespace BeltaTix
             // Decode FOCUS_DIST, 0 to 999999 ft.
             for (i = 0; i <= 3; i++)
             {
-                dataset.iFocusDistance |= ((int)(bReadBytes[i + 4] & 0x3f)) << (18 - 6 * i);
+                dataset.iFocusDistance |= (bReadBytes[i + 4] & 0x3f) << (18 - 6 * i);
             }
             dataset.iFocusDistance &= 0xffffff;
 
@@ -1271,9 +1271,9 @@ namespace BeltaTix
             }
 
             // Decode T_STOP, T0.0 to T51.9.
-            dataset.iApertureTStopInteger |= ((int)(bReadBytes[8] & 0x7f));
-            dataset.iApertureTStopInteger |= ((int)((bReadBytes[9] & 0x40)) << 1);
-            dataset.iApertureTStopIntegerFraction |= ((int)(bReadBytes[9] & 0x0f));
+            dataset.iApertureTStopInteger |= bReadBytes[8] & 0x7f;
+            dataset.iApertureTStopInteger |= (bReadBytes[9] & 0x40) << 1;
+            dataset.iApertureTStopIntegerFraction |= bReadBytes[9] & 0x0f;
             dataset.iApertureTStopInteger &= 0xff;
             dataset.iApertureTStopIntegerFraction &= 0x0f;
 
@@ -1286,7 +1286,7 @@ namespace BeltaTix
             // Decode HYP_SET, 0 to 999999 ft.
             for (i = 0; i <= 3; i++)
             {
-                dataset.iHyperfocalSetting |= ((int)(bReadBytes[i + 10] & 0x3f)) << (18 - 6 * i);
+                dataset.iHyperfocalSetting |= (bReadBytes[i + 10] & 0x3f) << (18 - 6 * i);
             }
             dataset.iHyperfocalSetting &= 0xffffff;
 
@@ -1299,7 +1299,7 @@ namespace BeltaTix
             // Decode NEAR_FOCUS, 0 to 999999 ft.
             for (i = 0; i <= 3; i++)
             {
-                dataset.iNearFocusDistance |= ((int)(bReadBytes[i + 14] & 0x3f)) << (18 - 6 * i);
+                dataset.iNearFocusDistance |= (bReadBytes[i + 14] & 0x3f) << (18 - 6 * i);
             }
             dataset.iNearFocusDistance &= 0xffffff;
 
@@ -1312,7 +1312,7 @@ namespace BeltaTix
             // Decode FAR_FOCUS, 0 to 999999 ft.
             for (i = 0; i <= 3; i++)
             {
-                dataset.iFarFocusDistance |= ((int)(bReadBytes[i + 18] & 0x3f)) << (18 - 6 * i);
+                dataset.iFarFocusDistance |= (bReadBytes[i + 18] & 0x3f) << (18 - 6 * i);
             }
             dataset.iFarFocusDistance &= 0xffffff;
 
@@ -1323,8 +1323,8 @@ namespace BeltaTix
             }
 
             // Decode HFOV, bit 7 to bit 0
-            dataset.iHorizontalFieldOfView |= ((int)(bReadBytes[22] & 0x1f) << 6);
-            dataset.iHorizontalFieldOfView |= ((int)(bReadBytes[23] & 0x3f));
+            dataset.iHorizontalFieldOfView |= (bReadBytes[22] & 0x1f) << 6;
+            dataset.iHorizontalFieldOfView |= bReadBytes[23] & 0x3f;
             dataset.iHorizontalFieldOfView &= 0x7ff;
 
             // Store original bitstream
@@ -1334,10 +1334,10 @@ namespace BeltaTix
             }
 
             // Decode EP_POS, 10 to 1000.
-            dataset.iEntrancePupilPosition |= ((int)(bReadBytes[24] & 0x2f) << 6);
-            dataset.iEntrancePupilPosition |= ((int)(bReadBytes[25] & 0x3f));
+            dataset.iEntrancePupilPosition |= (bReadBytes[24] & 0x2f) << 6;
+            dataset.iEntrancePupilPosition |= bReadBytes[25] & 0x3f;
             dataset.iEntrancePupilPosition &= 0x3ff;
-            if (((int)bReadBytes[24] & 0x20) != 0)
+            if ((bReadBytes[24] & 0x20) != 0)
             {
                 dataset.iEntrancePupilPosition = -dataset.iEntrancePupilPosition;
             }
@@ -1354,7 +1354,7 @@ namespace BeltaTix
                 for (i = 0; i <= 1; i++)
                 {
                     // Image heights are 10 bits in tenths. Example: a raw 1022 becomes 102.2.
-                    dataset.iImageHeights[iIndex] |= ((int)(bReadBytes[i + 26 + 2 * iIndex] & 0x3f) << (6 - 6 * i));
+                    dataset.iImageHeights[iIndex] |= (bReadBytes[i + 26 + 2 * iIndex] & 0x3f) << (6 - 6 * i);
                 }
                 dataset.iImageHeights[iIndex] &= 0x3ff;
                 dataset.fImageHeights[iIndex] = dataset.iImageHeights[iIndex] / 10.0f;
@@ -1371,7 +1371,7 @@ namespace BeltaTix
             {
                 for (i = 0; i <= 1; i++)
                 {
-                    dataset.iShadingData[iIndex] |= ((int)(bReadBytes[i + 40 + 2 * iIndex] & 0xff)) << (8 - 8 * i);
+                    dataset.iShadingData[iIndex] |= (bReadBytes[i + 40 + 2 * iIndex] & 0xff) << (8 - 8 * i);
                 }
                 dataset.iShadingData[iIndex] &= 0xffff;
             }
@@ -1387,7 +1387,7 @@ namespace BeltaTix
             {
                 for (i = 0; i <= 1; i++)
                 {
-                    dataset.iDistortionData[iIndex] |= ((int)(bReadBytes[i + 54 + 2 * iIndex] & 0xff) << (8 - 8 * i));
+                    dataset.iDistortionData[iIndex] |= (bReadBytes[i + 54 + 2 * iIndex] & 0xff) << (8 - 8 * i);
                 }
                 dataset.iDistortionData[iIndex] = (short)dataset.iDistortionData[iIndex];
             }
