@@ -807,13 +807,13 @@ namespace BeltaTix
             for (int i=0; i<distortionPair.Length; i++) {
                 string                seriesName = seriesIdents[i];
 				Series                series     = distortionWindow.chartDistortion.Series[seriesName];
-                float                 cId        = distortionPair[i].Item1;
+                float                 distance   = distortionPair[i].Item1;
                 float[]               xArray     = distortionPair[i].Item2;
                 float[]               yArray     = distortionPair[i].Item3;
 
                 // The legend names the distance that this curve was measured at, not the current
                 // one.
-                series.LegendText = ((cId == float.MaxValue) ? "INF" : cId.ToString(ic) + " mm");
+                series.LegendText = ((distance == float.MaxValue) ? "INF" : distance.ToString(ic) + " mm");
                 series.IsVisibleInLegend = true;
 
                 for (int j=0; j<xArray.Length; j++) {

@@ -34,24 +34,24 @@ namespace BeltaTix.Logic
                     {
                         // Numbers use '.' whatever the system culture; a malformed one throws
                         // FormatException.
-                        float aperture = args[1] == "INF" ? float.MaxValue : float.Parse(args[1], CultureInfo.InvariantCulture.NumberFormat);
-                        if (aperture == float.MaxValue)
+                        float distance = args[1] == "INF" ? float.MaxValue : float.Parse(args[1], CultureInfo.InvariantCulture.NumberFormat);
+                        if (distance == float.MaxValue)
                         {
                             // Cleared so the next 4-field row sets the aperture.
                             f = 0f;
                         }
-                        d = aperture;
+                        d = distance;
                     }
                 }
                 else if (args.Count == 4)
                 {
-                    float actualFocalLength = float.Parse(args[0], CultureInfo.InvariantCulture.NumberFormat);
+                    float aperture = float.Parse(args[0], CultureInfo.InvariantCulture.NumberFormat);
                     // Only the row at INF defines an aperture; later finite distances file under
                     // it, so each aperture's INF block must come first.
                     bool newFNumber = d == float.MaxValue;
                     if (newFNumber)
                     {
-                        f = actualFocalLength;
+                        f = aperture;
                     }
                     if (f == 0f || d == 0f)
                     {
@@ -60,7 +60,7 @@ namespace BeltaTix.Logic
                     // The first field goes into aperture, the second into actualFocalLength.
                     MetadataBlock data = new MetadataBlock()
                     {
-                        aperture = actualFocalLength,
+                        aperture = aperture,
                         distance = d,
                         actualFocalLength = float.Parse(args[1], CultureInfo.InvariantCulture.NumberFormat),
                         entrancePupilLocation = float.Parse(args[2], CultureInfo.InvariantCulture.NumberFormat),
