@@ -1830,7 +1830,7 @@ namespace BeltaTix
                 "M" + dataset.FocalLengthMax +
                 "U" + dataset.StartUpUnits +
                 "T" + dataset.TransmissionFactor +
-                "  " + 'B' + '\u000d'; ;
+                "  " + 'B' + '\u000d';
 
             try
             {

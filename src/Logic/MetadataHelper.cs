@@ -39,8 +39,7 @@ namespace BeltaTix.Logic
 
                 // Heights and distortion line up by index, since the parser adds one of each per
                 // data row.
-                Tuple<float, float[], float[]> t = Tuple.Create(mb.distance, mb.imageHeight.ToArray(),d.ToArray());
-                returnData.Add(t);
+                returnData.Add(Tuple.Create(mb.distance, mb.imageHeight.ToArray(), d.ToArray()));
             }
 
             return returnData.ToArray();
@@ -66,8 +65,7 @@ namespace BeltaTix.Logic
                 // Throws KeyNotFoundException if this aperture lacks the distance picked from the
                 // lowest aperture.
                 MetadataBlock mb = data[item][key];
-                Tuple<float, float[], float[]> shadingTuple = Tuple.Create(item, mb.imageHeight.ToArray(), mb.shading.ToArray());
-                shadingData.Add(shadingTuple);
+                shadingData.Add(Tuple.Create(item, mb.imageHeight.ToArray(), mb.shading.ToArray()));
             }
             return Tuple.Create(key, shadingData.ToArray());
         }

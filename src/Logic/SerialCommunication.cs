@@ -24,10 +24,8 @@ namespace BeltaTix.Logic
 
         public static string read()
         {
-            var buffer = readBytes();
             // Bytes above 127 decode as '?'.
-            var bufferString = Encoding.ASCII.GetString(buffer.ToArray());
-            return bufferString;
+            return Encoding.ASCII.GetString(readBytes());
         }
 
         public static byte[] readBytes()
@@ -43,8 +41,7 @@ namespace BeltaTix.Logic
                 if (buffer.Count >= readEOM.Length)
                 {
                     var i = buffer.Count - (readEOM.Length);
-                    var x = buffer.Skip(i);
-                    var endOfString = Encoding.ASCII.GetString(x.ToArray());
+                    var endOfString = Encoding.ASCII.GetString(buffer.Skip(i).ToArray());
                     if (endOfString == readEOM)
                     {
                         break;                        
