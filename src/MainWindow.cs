@@ -325,7 +325,7 @@ namespace BeltaTix
                                     KdLoc.sNormalizedZoomValue,
                                     "Normalized Zoom Value - Byte 1");
                                 LensDataGridView.Rows[27].SetValues("", "", KdLoc.sNormalizedZoomValue, "Normalized Zoom Value - Byte 2");
-                            };
+                            }
 
                             // The serial number is shown as text only, with no byte breakdown, on
                             // the last row 28.
